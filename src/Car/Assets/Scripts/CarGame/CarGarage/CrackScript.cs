@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CrackScript : MonoBehaviour
+{
+	public	List<GameObject>	DropList;
+	public	int	MaxCountOfDrops;
+
+	void	Awake()
+	{
+		MaxCountOfDrops = DropList.Count;
+	}
+
+
+}
