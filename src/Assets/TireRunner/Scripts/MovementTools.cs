@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Facebook.Unity;
 
 public class MovementTools : MonoBehaviour {
 	
@@ -202,7 +201,7 @@ public class MovementTools : MonoBehaviour {
 		{
 			if (TyreAir._instance)
 			{
-					if (CarBodyShopManager._instance.TireIn == CarBodyShopManager.WhichTires.FrontBoth)
+					if (CarBodyShopManager._instance.TireIn == CarBodyShopManager.WhichTires.Front)
 					{
 						TyreAir._instance.fPSI = Mathf.Round(TyreAir.timeLeft);
 					}

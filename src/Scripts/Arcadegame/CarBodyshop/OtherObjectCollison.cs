@@ -28,13 +28,13 @@ public class OtherObjectCollison : MonoBehaviour
 
     IEnumerator ActivateTyreSelection()
     {
-        if (fCount == 2 && CarBodyShopManager._instance.StatOTire1 == CarBodyShopManager.T1is.normal)
+        if (fCount == 2 && CarBodyShopManager._instance.StatOTire1 == CarBodyShopManager.T1is.damaged)
         {
             yield return new WaitForSeconds(0.8f);
             CarBodyShopManager._instance.tyresSelectionPanel.SetActive(true);
             fCount = 0;
         }
-        else if (rCount == 2 && CarBodyShopManager._instance.StatOTire2 == CarBodyShopManager.T2is.normal)
+        else if (rCount == 2 && CarBodyShopManager._instance.StatOTire2 == CarBodyShopManager.T2is.damaged)
         {
             yield return new WaitForSeconds(0.8f);
             CarBodyShopManager._instance.tyresSelectionPanel.SetActive(true);
@@ -292,7 +292,7 @@ public class OtherObjectCollison : MonoBehaviour
                     TyreAir.isInflating = true;
                     if (collisionInfo.gameObject.name == "FrontTire")
                     {
-                        if (CarBodyShopManager._instance.StatOTire1 != CarBodyShopManager.T1is.normal)
+                        if (CarBodyShopManager._instance.StatOTire1 != CarBodyShopManager.T1is.damaged)
                         {
                             Debug.Log("CarBodyShopManager._instance.StatOTire1 == CarBodyShopManager.T1is.replaced ");
                             CarBodyShopManager._instance.TireIn = CarBodyShopManager.WhichTires.Front;
@@ -325,7 +325,7 @@ public class OtherObjectCollison : MonoBehaviour
                     }
                     else if (collisionInfo.gameObject.name == "RearTire")
                     {
-                        if (CarBodyShopManager._instance.StatOTire2 != CarBodyShopManager.T2is.normal)
+                        if (CarBodyShopManager._instance.StatOTire2 != CarBodyShopManager.T2is.damaged)
                         {
                             CarBodyShopManager._instance.TireIn = CarBodyShopManager.WhichTires.Rear;
                             CarBodyShopManager._instance.aircheckTyre.gameObject.SetActive(true);
