@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using State = CarBodyShopManager.ToolsState;
+
+public class BodyShopTests
+{
+    static readonly string Moves = Game.Moves("body");
+
+    // The moves file up to a section's comment (`# 2.` ...).
+    static string Until(string section) => Moves.Substring(0, Moves.IndexOf(section));
+
+    // The stages printed after the moves, each once, in the order they came.
+    static List<string> Stages(string output) => output.Split('\n').Where(l => l.Contains(" -> "))
+        .Select(l => l.Split(" -> ")[1].Split(',')[0]).Aggregate(new List<string>(), (list, s) =>
+        {
+            if (list.Count == 0 || list[^1] != s) list.Add(s);
+            return list;
+        });
+
+    [Fact]
+    public void PlaythroughGoesThroughEveryStageToNextWithAFullStarMeter()
+    {
+        string output = Game.Play(3, Moves);
+        CarBodyShopManager shop = CarBodyShopManager._instance;
+        Assert.Equal(new[] { "none", "AirPump", "Welding", "Hammer", "SiliconTube", "BufferMachine", "Vaccum", "GameOver" }, Stages(output));
+        Assert.True(shop.NextButton.activeSelf);
+        Assert.Equal(8, shop.MaxEngineState);
+        Assert.Equal(1f, shop.StarFillImage.fillAmount);
+    }
+
+    [Fact]
+    public void ThePumpBeforeTheTyresAreChangedDoesNothing()
+    {
+        Game.Play(3, "wait 6\nclick AirPump\n");
+        Assert.False(CarBodyShopManager._instance.airPumpBtn.activeSelf);
+    }
+
+    [Fact]
+    public void PumpingPastFiftyBurstsTheTyreThatIsThenChangedAgain()
+    {
+        string burst = Until("# 2.") + "click AirPump\ndrag AirPumpWire FrontTire 5\n";
+        Game.Play(3, burst);
+        CarBodyShopManager shop = CarBodyShopManager._instance;
+        Assert.Same(shop.AudioClass.TyreExplosionClip, shop.AudioClass.GetComponent<AudioSource>().clip);
+        Assert.Equal("tyre3.1", shop.tireRenderer[0].GetComponent<Image>().sprite.name);
+        Assert.Equal(CarBodyShopManager.T1is.damaged, shop.StatOTire1);
+        Assert.True(shop.Nuts[0].GetComponent<BoxCollider>().enabled && shop.Nuts[1].GetComponent<BoxCollider>().enabled);
+
+        Game.Play(3, burst + "drag Gun Nut0\ndrag Gun Nut1\nwait 1\nclick Tyre2\n"
+            + "drag AirPumpWire FrontTire 3.2\ndrag AirPumpWire RearTire 3.2\n");
+        shop = CarBodyShopManager._instance;
+        Assert.Equal("tyre2.3", shop.tireRenderer[0].GetComponent<Image>().sprite.name);
+        Assert.Equal(State.Welding, shop.currentStates);
+    }
+
+    [Fact]
+    public void FuelBeforeTheOilEndsTheLevelWhenTheOilIsGone()
+    {
+        int oil = Moves.IndexOf("# 7."), fuel = Moves.IndexOf("# 8.");
+        string output = Game.Play(3, Moves.Substring(0, oil) + Moves.Substring(fuel) + Moves.Substring(oil, fuel - oil) + "wait 3\n");
+        CarBodyShopManager shop = CarBodyShopManager._instance;
+        Assert.Contains("drag Handle Arrow -> Vaccum", output);
+        Assert.Contains("NextButton: active False", output);
+        Assert.True(shop.IsPetrolFilled);
+        Assert.True(shop.NextButton.activeSelf);
+        Assert.Equal(1f, shop.StarFillImage.fillAmount);
+    }
+}
