@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -13,12 +12,17 @@ public class BodyShopTests
     static string Until(string section) => Moves.Substring(0, Moves.IndexOf(section));
 
     // The stages printed after the moves, each once, in the order they came.
-    static List<string> Stages(string output) => output.Split('\n').Where(l => l.Contains(" -> "))
-        .Select(l => l.Split(" -> ")[1].Split(',')[0]).Aggregate(new List<string>(), (list, s) =>
+    static List<string> Stages(string output)
+    {
+        List<string> stages = new List<string>();
+        foreach (string line in output.Split('\n'))
         {
-            if (list.Count == 0 || list[^1] != s) list.Add(s);
-            return list;
-        });
+            int arrow = line.IndexOf(" -> ");
+            string stage = arrow < 0 ? null : line.Substring(arrow + 4).Split(',')[0];
+            if (stage != null && (stages.Count == 0 || stages[^1] != stage)) stages.Add(stage);
+        }
+        return stages;
+    }
 
     [Fact]
     public void PlaythroughGoesThroughEveryStageToNextWithAFullStarMeter()
