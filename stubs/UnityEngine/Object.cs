@@ -148,7 +148,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         bool isEnabled = true;
-        internal bool awoken, started;
+        internal bool awoken, started, live; // live: OnEnable sent, OnDisable not yet
 
         public bool enabled
         {
@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (awoken && go.activeInHierarchy && !IsGone) Engine.Call(this, value ? "OnEnable" : "OnDisable");
+                if (awoken && go.activeInHierarchy && !IsGone) Engine.Call(this, (live = value) ? "OnEnable" : "OnDisable");
             }
         }
 
