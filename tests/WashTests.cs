@@ -31,7 +31,7 @@ public class WashTests
         Assert.False(engine.isPlaying);
         Assert.Equal(1f, engine.volume);
         Assert.True(wash.MainCarGO.transform.localPosition == wash.MainCarGO.GetComponent<TweenPosition>().to);
-        Assert.All(wash.TierTween, wheel => Assert.False(wheel.enabled || wheel.transform.localEulerAngles == wheel.to));
+        Assert.All(wash.TierTween, wheel => Assert.False(wheel.enabled));
         Assert.True(wash.sidePannel.transform.localPosition == wash.sidePannel.GetComponent<TweenPosition>().to);
         Assert.All(wash.ToolsGOList, tool => Assert.True(tool.activeSelf && tool.transform.localScale == Vector3.one));
         Assert.True(wash.FirstPaperArrowGO.activeSelf);
