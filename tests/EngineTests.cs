@@ -19,7 +19,8 @@ public class EngineTests
     {
         string output = Game.Play(2, Game.Moves("engine"));
 
-        string[] stages = Regex.Matches(output, @"-> (\w+),").Select(m => m.Groups[1].Value).Distinct().ToArray();
+        string level = output.Substring(0, output.IndexOf("\nscene 3"));
+        string[] stages = Regex.Matches(level, @"-> (\w+),").Select(m => m.Groups[1].Value).Distinct().ToArray();
         Assert.Equal(Enum.GetNames(typeof(EngineManager.CurrentTool)).Skip(1), stages);
         Assert.Contains("NextButton: active True", output);
         Assert.Contains("show NextButton -> cloth, stars 1.00", output);
