@@ -35,20 +35,21 @@ public class HomeTests
     }
 
     [Fact]
-    public void NextLevelUnloadsTheSceneButKeepsTheMainController()
+    public void NextLevelUnloadsTheLevelButKeepsTheMainController()
     {
-        Game.Play(0, "");
+        Game.Play(1, "");
         CarGameMainController main = CarGameMainController.instance_;
-        GameObject sceneObject = new GameObject("SceneObject");
+        GameObject wash = CarWashMainControler._inst.gameObject;
 
         main.LoadNextLevel();
-        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
-        Assert.False(sceneObject);
-        Assert.True(main);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(wash);
+        Assert.True(EngineManager.instance_);
         Assert.Same(main, CarGameMainController.instance_);
 
         main.HomeButtonFunction();
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.False(EngineManager.instance_);
         Assert.Same(main, CarGameMainController.instance_);
         Assert.Single(Resources.FindObjectsOfTypeAll<CarGameMainController>());
     }
