@@ -49,7 +49,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool active = true, keptOnLoad, dying;
+        internal bool active = true, keptOnLoad;
         public string tag = "Untagged";
         public Transform transform { get; }
 
