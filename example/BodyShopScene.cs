@@ -149,15 +149,7 @@ namespace Example
             m.NextButton = Make("NextButton", root, 8, -4);
             Add<Button>(m.NextButton);
             m.NextButton.SetActive(false);
-            GameObject prefabs = Make("Prefabs");
-            prefabs.SetActive(false);
-            m.StarGO = Make("Star", prefabs);
-            Add<StarScript>(m.StarGO, s =>
-            {
-                s.TimeToEnd = 1;
-                s.TweenClass1 = Add<TweenScale>(m.StarGO, t => { t.from = Vector3.zero; t.enabled = false; });
-                s.TweenClass2 = Add<TweenScale>(m.StarGO, t => { t.to = Vector3.zero; t.enabled = false; });
-            });
+            m.StarGO = StarPrefab(1);
             root.SetActive(true);
         }
 

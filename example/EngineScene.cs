@@ -105,17 +105,7 @@ namespace Example
                 GameObject home = Make("HomeButton", managerGO, -7, 7);
                 home.transform.localScale = Vector3.zero;
 
-                // The star prefab, under a root that stays inactive.
-                GameObject prefabs = Make("EnginePrefabs");
-                prefabs.SetActive(false);
-                GameObject star = Make("Star", prefabs);
-                Add<Image>(star);
-                Add<StarScript>(star, s =>
-                {
-                    s.TimeToEnd = 2f;
-                    s.TweenClass1 = Add<TweenScale>(star, t => { t.enabled = false; t.from = Vector3.zero; t.duration = 0.3f; });
-                    s.TweenClass2 = Add<TweenScale>(star, t => { t.enabled = false; t.to = Vector3.zero; });
-                });
+                GameObject star = StarPrefab(2f);
 
                 EngineManager m = Add<EngineManager>(managerGO, e =>
                 {

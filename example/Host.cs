@@ -168,6 +168,23 @@ namespace Example
                 if (f.FieldType == typeof(AudioClip) && f.GetValue(holder) == null) f.SetValue(holder, new AudioClip(f.Name, length));
         }
 
+        // The star prefab, under a root that stays inactive: it pops in, flies to the star meter
+        // (TimeToEnd / 10 a frame) and shrinks away.
+        public static GameObject StarPrefab(float timeToEnd)
+        {
+            GameObject prefabs = Make("Prefabs");
+            prefabs.SetActive(false);
+            GameObject star = Make("Star", prefabs);
+            Add<Image>(star, i => i.sprite = new Sprite("star"));
+            Add<StarScript>(star, s =>
+            {
+                s.TimeToEnd = timeToEnd;
+                s.TweenClass1 = Add<TweenScale>(star, t => { t.from = Vector3.zero; t.duration = 0.3f; t.enabled = false; });
+                s.TweenClass2 = Add<TweenScale>(star, t => { t.to = Vector3.zero; t.duration = 0.5f; t.enabled = false; });
+            });
+            return star;
+        }
+
         static void BuildHome()
         {
             GameObject root = Make("CarGameMainController");

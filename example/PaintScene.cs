@@ -21,16 +21,7 @@ namespace Example
 
             public static void Build()
             {
-                GameObject prefabs = Make("Prefabs");
-                prefabs.SetActive(false);
-                GameObject star = Make("Star", prefabs);
-                Add<Image>(star, i => i.sprite = new Sprite("star"));
-                Add<StarScript>(star, s =>
-                {
-                    s.TimeToEnd = 2f;
-                    s.TweenClass1 = Add<TweenScale>(star, t => { t.from = Vector3.zero; t.to = Vector3.one; t.duration = 0.3f; t.enabled = false; });
-                    s.TweenClass2 = Add<TweenScale>(star, t => { t.from = Vector3.one; t.to = Vector3.zero; t.duration = 0.5f; t.enabled = false; });
-                });
+                GameObject star = StarPrefab(2f);
 
                 GameObject root = Make("Canvas");
                 root.SetActive(false);

@@ -19,19 +19,7 @@ namespace Example
         {
             GameObject root = Make("CarWash");
             root.SetActive(false);
-            GameObject prefabs = Make("WashPrefabs");
-            prefabs.SetActive(false);
-
-            // The star prefab: pops in, flies to the star meter, shrinks away.
-            GameObject star = Make("Star", prefabs);
-            star.transform.localScale = Vector3.zero;
-            Add<Image>(star, i => i.sprite = new Sprite("star"));
-            Add<StarScript>(star, s =>
-            {
-                s.TimeToEnd = 3f;
-                s.TweenClass1 = WashScale(star, Vector3.zero, Vector3.one, 0.3f);
-                s.TweenClass2 = WashScale(star, Vector3.one, Vector3.zero, 0.5f);
-            });
+            GameObject star = StarPrefab(3f);
 
             // The car drives in on turning wheels; the bubbles sit on it.
             GameObject car = Make("Car", root, -16, -1);
