@@ -43,6 +43,15 @@ public class BodyShopTests
     }
 
     [Fact]
+    public void ThePumpsWireBeforeThePumpsButtonChangesNothing()
+    {
+        Game.Play(3, Until("# 2.") + "drag AirPumpWire FrontTire\nclick AirPump\nwait 1\n");
+        GameObject wire = CarBodyShopManager._instance.airPumpBtn;
+        Assert.True(wire.transform.localScale == new Vector3(0.7f, 0.7f, 1f));
+        Assert.False(wire.transform.Find("Image").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void PumpingPastFiftyBurstsTheTyreThatIsThenChangedAgain()
     {
         string burst = Until("# 2.") + "click AirPump\ndrag AirPumpWire FrontTire 5\n";

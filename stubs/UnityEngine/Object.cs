@@ -105,7 +105,7 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
-            if (!Engine.Send(this, methodName, value, true) && options == SendMessageOptions.RequireReceiver)
+            if (!(activeInHierarchy && Engine.Send(this, methodName, value, true)) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
         }
     }
