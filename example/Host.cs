@@ -86,7 +86,7 @@ namespace Example
                     else
                     {
                         go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
-                        if (go) go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+                        go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
                     }
                     return null;
                 case "send" when move.Length >= 3:
@@ -115,10 +115,10 @@ namespace Example
             for (int i = 1; i <= DragFrames + stay; i++)
             {
                 Input.mousePosition = Vector3.Lerp(start, end, (float)i / DragFrames);
-                if (tool.activeInHierarchy) tool.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
+                tool.SendMessage("OnMouseDrag", null, SendMessageOptions.DontRequireReceiver);
                 Engine.Step();
             }
-            if (tool.activeInHierarchy) tool.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
+            tool.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
             return null;
         }
 
