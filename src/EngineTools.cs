@@ -417,7 +417,7 @@ public class EngineTools : MonoBehaviour {
 			}
 		}
 
-		if (isFillEngineOil && EngineManager.instance_.engineOilMeter.transform.GetChild (0).GetComponent<Image> ().fillAmount < 1)
+		if (this.name == "EngineOil" && isFillEngineOil && EngineManager.instance_.engineOilMeter.transform.GetChild (0).GetComponent<Image> ().fillAmount < 1)
 		{
 		    fillamt = fillamt + .005f;
 			EngineManager.instance_.engineOilMeter.transform.GetChild(0).GetComponent<Image>().fillAmount =fillamt;

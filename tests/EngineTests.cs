@@ -47,6 +47,16 @@ public class EngineTests
     }
 
     [Fact]
+    public void ScanningABrokenWireLeavesTheFilledOilMeterAlone()
+    {
+        Game.Play(2, MovesBefore("drag RedWire"));
+        EngineManager m = EngineManager.instance_;
+
+        Assert.Equal(EngineManager.CurrentTool.scannerTool, m.currentTool_);
+        Assert.True(m.engineOilMeter.transform.GetChild(0).GetComponent<UnityEngine.UI.Image>().fillAmount > 0.99f);
+    }
+
+    [Fact]
     public void SpannerLeavingAValveMidTurnStillFinishesIt()
     {
         // The spanner starts the first valve, then goes between valves 0 and 1 and away: an exit from a valve.
