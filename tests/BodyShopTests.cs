@@ -70,6 +70,15 @@ public class BodyShopTests
     }
 
     [Fact]
+    public void OneTyreChangedThenHomeLeavesTheNextVisitsTyresToChange()
+    {
+        string frontTyre = "wait 6\ndrag Gun Nut0\ndrag Gun Nut1\nwait 1\nclick Tyre3\n";
+        Game.Play(3, frontTyre + "click HomeButton\n");
+        Game.Play(3, frontTyre);
+        Assert.Equal(State.none, CarBodyShopManager._instance.currentStates);
+    }
+
+    [Fact]
     public void FuelBeforeTheOilEndsTheLevelWhenTheOilIsGone()
     {
         int oil = Moves.IndexOf("# 7."), fuel = Moves.IndexOf("# 8.");

@@ -80,7 +80,7 @@ public class CarBodyShopManager : MonoBehaviour {
 	public	static	int						fTire;
 	public	static	int						rTire;
 
-	public	static	int						gunCount				= 0;
+	public			int						gunCount				= 0;
  
 	public			bool					isT1Done;
 	public			bool					isT2Done;
