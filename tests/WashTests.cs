@@ -92,8 +92,10 @@ public class WashTests
         wash.ChangeBubblesWhite = true;
         Transform[] bubbles = Enumerable.Range(0, 6).Select(wash.BubbleObjectParent.transform.GetChild).ToArray();
         Image[] whites = bubbles.Select(b => b.GetChild(0).GetChild(1).GetComponent<Image>()).ToArray();
+        whites[0].color = new Color(1, 1, 1, 0.2f); // fades first: the others still count
         Example.Host.Frames(2.5f);
-        Assert.All(whites, white => Assert.InRange(white.color.a, 0.01f, 0.99f));
+        Assert.True(whites[0].color.a <= 0);
+        Assert.All(whites.Skip(1), white => Assert.InRange(white.color.a, 0.01f, 0.99f));
         Assert.Equal(WashState.WaterTool1, wash.GameState);
 
         Example.Host.Frames(3f);

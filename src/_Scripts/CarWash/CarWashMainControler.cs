@@ -132,6 +132,7 @@ public class CarWashMainControler : MonoBehaviour {
 		}
 
 		if (ChangeBubblesWhite) {
+			CleandedBubbles = 0;
 			foreach (GameObject go in BubbleGOList) {
 				if (go.transform.GetChild(0).GetChild(1).GetComponent<Image>().color.a > 0) {
 					Image Img = go.transform.GetChild(0).GetChild(1).GetComponent<Image>();
