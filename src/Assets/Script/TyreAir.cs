@@ -21,7 +21,7 @@ public class TyreAir : MonoBehaviour
         }
         else if (_instance != this)
         {
-            DontDestroyOnLoad(gameObject);
+            Destroy(gameObject);
         }
     }
     public void CountDownStart()
