@@ -369,7 +369,7 @@ public class OtherObjectCollison : MonoBehaviour
                 transform.GetChild(0).GetChild(1).gameObject.SetActive(true);
                 if (collisionInfo.transform.localScale.x > 0.02f)
                 {
-                    collisionInfo.transform.localScale -= new Vector3(0.01f, 0.01f, 1f);
+                    collisionInfo.transform.localScale -= new Vector3(0.01f, 0.01f, 0f);
                 }
                 else if (collisionInfo.transform.localScale.x <= 0.2f)
                 {
