@@ -49,7 +49,7 @@ namespace Example
             for (int i = 1; i <= 4; i++)
             {
                 GameObject glass = Spot("_Damaged_glass_Collider" + i, ship, 2 * i - 5, -1.5f);
-                if (i == 1) Add<TweenScale>(glass, t => t.enabled = false);
+                if (i <= 2) Add<TweenScale>(glass, t => t.enabled = false);
             }
             Spot("_Oil_First_Collider1", ship, -2, -3);
             Spot("_Oil_Second_Collider2", ship, 0, -3);

@@ -330,7 +330,7 @@ public class CollisionDetectionGarage : MonoBehaviour
                         other.gameObject.GetComponent<TweenScale>().enabled = true;
 
                     }
-                    else if (other.gameObject.name == ("_Damaged_glass_Collider1"))
+                    else if (other.gameObject.name == ("_Damaged_glass_Collider2"))
                     {
                         other.gameObject.GetComponent<TweenScale>().enabled = true;
                     }
