@@ -28,7 +28,7 @@ public class EngineToolsMotion : MonoBehaviour {
 		{
 			if (this.name == "JumpStart")
 			{
-				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.5f,"y",1.5f,"easeInOutBounce","bounceIn","delay",0f,"time",1f));
+				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.5f,"y",1.5f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				this.transform.GetChild(0).gameObject.SetActive(true);
 
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[0]);
@@ -36,17 +36,17 @@ public class EngineToolsMotion : MonoBehaviour {
 			}
 			else if (this.name == "Pressure" && (	EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.pressureTool))
 			{
-				iTween.ScaleTo(this.gameObject,iTween.Hash("x",2.5f,"y",2.5f,"easeInOutBounce","bounceIn","delay",0f,"time",1f));
+				iTween.ScaleTo(this.gameObject,iTween.Hash("x",2.5f,"y",2.5f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[1]);
 			}
 			else if (this.name == "A/CGas" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.aCGasTool)))
 			{
-				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.5f,"y",1.5f,"easeInOutBounce","bounceIn","delay",0f,"time",1f));
+				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.5f,"y",1.5f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[3]);
 			}
 			else if (this.name == "EngineOil" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.engineOil)))
 			{
-				iTween.ScaleTo(EngineManager.instance_.engineOilMeter.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeInOutBounce","bounceIn","delay",0f,"time",1f));
+				iTween.ScaleTo(EngineManager.instance_.engineOilMeter.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[2]);
 			}
 			else if (this.name == "Scanner")
@@ -99,7 +99,7 @@ public class EngineToolsMotion : MonoBehaviour {
 		transform.rotation = orignalRotation;
 		isMoving = false;
 		if (((EngineManager.instance_.currentTool_ != EngineManager.CurrentTool.engineOil)))
-				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeInOutBounce","bounceIn","delay",0f,"time",0.5f));
+				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeType","easeInOutBounce","delay",0f,"time",0.5f));
 		
 		if (this.name == "JumpStart")
 		{
