@@ -80,7 +80,7 @@ namespace Example
             {
                 case "drag" when move.Length >= 3:
                     return Drag(go, move[2], move.Length > 3 ? Number(move[3]) : 0.5f);
-                case "click":
+                case "click" when move.Length >= 2:
                     Button button = go.GetComponent<Button>();
                     if (button) { if (button.isActiveAndEnabled) button.onClick.Invoke(); }
                     else
@@ -95,7 +95,7 @@ namespace Example
                 case "wait" when move.Length == 2:
                     Frames(Number(move[1]));
                     return null;
-                case "show":
+                case "show" when move.Length >= 2:
                     output.WriteLine(Show(go));
                     return null;
             }
