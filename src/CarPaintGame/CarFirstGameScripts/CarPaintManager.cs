@@ -272,7 +272,7 @@ public class CarPaintManager : MonoBehaviour
 		AudioClass.PlayCreatStarEffect();
 		for(int i=0;i<NoOfStars;i++)
 		{
-			GameObject StarTempGO = Instantiate(starPrefab) as GameObject;
+			GameObject StarTempGO = Instantiate(starPrefab);
 			StarTempGO.GetComponent<StarScript>().EndPositionTransform=starCollector.transform;
 			StarTempGO.transform.SetParent(transform.parent,false);
 			StarTempGO.transform.position=RandomPosition(MakePos);

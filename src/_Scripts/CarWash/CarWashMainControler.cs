@@ -281,7 +281,7 @@ public class CarWashMainControler : MonoBehaviour {
 		yield return new WaitForSeconds (Delay);
 		AudioClass.PlayCreatStarEffect ();
 		for (int i = 0; i < NoOfStars; i++) {
-			GameObject StarTempGO = Instantiate (StarGO) as GameObject;
+			GameObject StarTempGO = Instantiate (StarGO);
 			StarTempGO.GetComponent<StarScript> ().EndPositionTransform = ToolsGOList [4].transform;
 			StarTempGO.transform.SetParent (transform.parent,false);
 			StarTempGO.transform.position = RandomPosition (MakePos);

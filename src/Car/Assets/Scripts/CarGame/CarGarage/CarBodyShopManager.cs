@@ -565,7 +565,7 @@ public class CarBodyShopManager : MonoBehaviour {
 		AudioClass.PlayCreatStarEffect ();
 		for(int i = 0; i < NoOfStars; i++)
 		{
-			GameObject	StarTempGO = Instantiate (StarGO) as GameObject;
+			GameObject	StarTempGO = Instantiate (StarGO);
 			StarTempGO.GetComponent<StarScript> ().EndPositionTransform = StarFillImage.transform;
 			StarTempGO.transform.SetParent	(transform.parent, false);
 			StarTempGO.transform.position = RandomPosition (MakePos);
