@@ -142,11 +142,10 @@ public class CarPaintManager : MonoBehaviour
 
     public void SetupToolSet()
     {
-        GameState tempState = GameState.Spray;
         switch (CurrentGameState)
         {
             case GameState.None:
-                CurrentGameState=tempState;
+                CurrentGameState=GameState.Spray;
                 iTween.ScaleTo(sprayTool, iTween.Hash("x", 1f, "y", 1f, "easeType", "easeOutBounce", "delay",0f, "time", 1f));
                 iTween.ScaleTo(bufferTool, iTween.Hash("x", 1f, "y", 1f, "easeType", "easeOutBounce", "delay",0.3f, "time", 1f));
                 iTween.ScaleTo(polishTool, iTween.Hash("x", 1f, "y", 1f, "easeType", "easeOutBounce", "delay",0.6f, "time", 1f));

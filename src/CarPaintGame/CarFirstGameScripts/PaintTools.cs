@@ -26,8 +26,7 @@ public class PaintTools : MonoBehaviour
 	{
 		if(TempPos.Count<8)
 		{
-			int a=	Random.Range(0,2);
-			if(a==1||!DoRandom)
+			if(Random.Range(0,2)==1||!DoRandom)
 			{
 				if(!TempPos.Contains(Pos))
 				{					
