@@ -399,7 +399,7 @@ public class CarBodyShopManager : MonoBehaviour {
 
 
 
-	public	IEnumerator	InflateTire(int lll)
+	public	IEnumerator	InflateTire(int spriteNumber)
 	{
 		yield return 0f;
 		Debug.Log ("Inflate Called " + TireIn);
@@ -408,7 +408,7 @@ public class CarBodyShopManager : MonoBehaviour {
 		case WhichTires.Front:
 			for (int i = 0; i < tires.Count; i++)
 			{
-				if (tires [i].name == "tyre" + fTire + "." + lll)
+				if (tires [i].name == "tyre" + fTire + "." + spriteNumber)
 				{
 					tireRenderer [0].GetComponent<Image> ().sprite = tires [i];
 					Debug.Log (tires [i].name + ": True");
@@ -420,7 +420,7 @@ public class CarBodyShopManager : MonoBehaviour {
 		case WhichTires.Rear:
 			for (int i = 0; i<	tires.Count; i++)
 			{
-				if (tires [i].name == "tyre" + rTire + "." + lll)
+				if (tires [i].name == "tyre" + rTire + "." + spriteNumber)
 				{
 					tireRenderer [1].GetComponent<Image> ().sprite = tires [i];
 					Debug.Log (tires [i].name + ": True");
@@ -434,9 +434,9 @@ public class CarBodyShopManager : MonoBehaviour {
 	}
 
 
-	public	void CallAirPubpRoutine(int klpd)
+	public	void CallAirPubpRoutine(int spriteNumber)
 	{
-		StartCoroutine (InflateTire (klpd));
+		StartCoroutine (InflateTire (spriteNumber));
 	}
 
 	IEnumerator WaitForArrow()
