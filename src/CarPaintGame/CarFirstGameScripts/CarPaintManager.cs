@@ -159,7 +159,7 @@ public class CarPaintManager : MonoBehaviour
         ResetArrowPosition(true,sprayTool);
     }
 
-	public void PaintSelectionMenu(bool boo)
+	public void PaintSelectionMenu(bool open)
 	{
 		foreach(Image I in pObjects)
 		{
@@ -168,8 +168,8 @@ public class CarPaintManager : MonoBehaviour
 		
 		if(CurrentGameState==GameState.Spray)			
 		{
-			paintSelectionPanel.transform.parent.gameObject.SetActive(boo);
-			if(boo)
+			paintSelectionPanel.transform.parent.gameObject.SetActive(open);
+			if(open)
 			{
 				ResetArrowPosition(false,this.gameObject);
 				iTween.ScaleTo(paintSelectionPanel, iTween.Hash("x", 1.0f, "y",1.0f, "z",1.0f, "easeType", "easeInOutQuad",  "time",.6f));
@@ -221,20 +221,20 @@ public class CarPaintManager : MonoBehaviour
 	}
 
 
-	public void TireSelectionMenu(bool boo)
+	public void TireSelectionMenu(bool open)
 	{
 		if(CurrentGameState==GameState.Tire)		
 		{
-			if(boo)
+			if(open)
 			{
 				ResetArrowPosition(false,this.gameObject);
-				tireSelectionPanel.transform.parent.gameObject.SetActive(boo);
+				tireSelectionPanel.transform.parent.gameObject.SetActive(open);
 				iTween.ScaleTo(tireSelectionPanel, iTween.Hash("x", 1.0f, "y",1.0f, "z",1.0f, "easeType", "easeInOutQuad",  "time",.6f));
 			}
 			else
 			{
 				tireSelectionPanel.transform.localScale=Vector3.zero;
-				tireSelectionPanel.transform.parent.gameObject.SetActive(boo);
+				tireSelectionPanel.transform.parent.gameObject.SetActive(open);
 
 			}
 		}
