@@ -13,7 +13,7 @@ public class CollisionDetectionGarage : MonoBehaviour
     int count = 0;
     public Vector3 _start_Position;
     public List<GameObject> listOfSpots;
-    int go = 0;
+    int backToGameCount = 0;
     public static bool isEnterCollision = false;
     void Start()
     {
@@ -301,7 +301,7 @@ public class CollisionDetectionGarage : MonoBehaviour
                 BackToGameElectricRepair();
 
         }
-        if (other.gameObject.gameObject.name == ("Blank_collider_Yellow") && (gameObject.name == "DragObject_Yellow"))
+        if (other.gameObject.name == ("Blank_collider_Yellow") && (gameObject.name == "DragObject_Yellow"))
         {
             Scan._instance._cut_wire_Yellow.SetActive(false);
             Scan._instance._joined_Wire_Yellow.SetActive(true);
@@ -564,8 +564,8 @@ public class CollisionDetectionGarage : MonoBehaviour
 
         public void BackToGameElectricRepair()
         {
-            go++;
-            Debug.Log("-------------SiliconTube---------------"+go);
+            backToGameCount++;
+            Debug.Log("-------------SiliconTube---------------"+backToGameCount);
             Invoke("WaitForEnd", 2f);
 
         }
