@@ -606,12 +606,12 @@ public class OtherObjectCollison : MonoBehaviour
         isGauged = false;
         Debug.Log("StopMoveToInitPos");
     }
-    public IEnumerator MoveToPos(float Wait,int pos)
+    public IEnumerator MoveToPos(float Wait,int childIndex)
     {
-        Vector3 poz = CarBodyShopManager._instance.petrolHandleTool.transform.GetChild(pos).position;
+        Vector3 target = CarBodyShopManager._instance.petrolHandleTool.transform.GetChild(childIndex).position;
         yield return new WaitForSeconds(Wait);
-        iTween.MoveTo(CarBodyShopManager._instance.petrolHandleTool.transform.GetChild(3).gameObject,iTween.Hash("x",poz.x,"y",poz.y,"time",1.5f));
-        if(pos!=0)
+        iTween.MoveTo(CarBodyShopManager._instance.petrolHandleTool.transform.GetChild(3).gameObject,iTween.Hash("x",target.x,"y",target.y,"time",1.5f));
+        if(childIndex!=0)
 		{
 			yield return new WaitForSeconds(1.5f);
 			IsFuelFilling=true;
