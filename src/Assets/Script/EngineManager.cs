@@ -163,41 +163,41 @@ public class EngineManager : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         NextButton.SetActive(true);
     }
-    public void ResetArrowPosition(bool SetActive, GameObject TempPos)
+    public void ResetArrowPosition(bool SetActive, GameObject target)
     {
         if (!CarGameMainController.ShowArrows)
         {
             return ;
         }
-        if (TempPos.GetComponent<EngineToolsMotion>())
+        if (target.GetComponent<EngineToolsMotion>())
         {
-            if (TempPos == scannerTool || TempPos == cloth )
+            if (target == scannerTool || target == cloth )
             {
-                ArrowGO.transform.position = TempPos.transform.position + new Vector3(-1.3f, 0f, 0f);
+                ArrowGO.transform.position = target.transform.position + new Vector3(-1.3f, 0f, 0f);
             }
-            else if(TempPos == spannerTool)
+            else if(target == spannerTool)
             {
-                ArrowGO.transform.position = TempPos.transform.position + new Vector3(-0.8f, 0.4f, 0f);
+                ArrowGO.transform.position = target.transform.position + new Vector3(-0.8f, 0.4f, 0f);
             }
-            else if (TempPos == engineOil)
+            else if (target == engineOil)
             {   
-                ArrowGO.transform.position = TempPos.transform.position + new Vector3(-1.25f, 0.2f, 0f);
+                ArrowGO.transform.position = target.transform.position + new Vector3(-1.25f, 0.2f, 0f);
             }
-            else if (TempPos == engineCoolant)
+            else if (target == engineCoolant)
             {
-                ArrowGO.transform.position = TempPos.transform.position + new Vector3(-1.28f, 0f, 0f);
+                ArrowGO.transform.position = target.transform.position + new Vector3(-1.28f, 0f, 0f);
             }
 
             else
             {
-                ArrowGO.transform.position = TempPos.transform.position + new Vector3(-1.25f, 0.4f, 0f);
+                ArrowGO.transform.position = target.transform.position + new Vector3(-1.25f, 0.4f, 0f);
             }
             ArrowGO.transform.eulerAngles = 90 * Vector3.forward;
         }
         else
         {
             ArrowGO.transform.eulerAngles = Vector3.zero;
-            ArrowGO.transform.position = TempPos.transform.position;
+            ArrowGO.transform.position = target.transform.position;
         }
 
         ArrowGO.gameObject.SetActive(SetActive);

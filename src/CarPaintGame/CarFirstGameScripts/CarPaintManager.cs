@@ -82,20 +82,20 @@ public class CarPaintManager : MonoBehaviour
 		}
 	}
 
-	public void ResetArrowPosition(bool SetActive,GameObject TempPos)
+	public void ResetArrowPosition(bool SetActive,GameObject target)
 	{
         if (!CarGameMainController.ShowArrows)
             return;
 
-		if (TempPos.GetComponent<PaintTools> () || TempPos == sprayTool) 
+		if (target.GetComponent<PaintTools> () || target == sprayTool) 
 		{
 			ArrowGO.transform.eulerAngles = new Vector3 (0, 0, 90);
-			ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.5f, .4f, 0);
+			ArrowGO.transform.position = target.transform.position + new Vector3 (-1.5f, .4f, 0);
 		} 
 		else 
 		{
 			ArrowGO.transform.eulerAngles = Vector3.zero;
-			ArrowGO.transform.position = TempPos.transform.position;
+			ArrowGO.transform.position = target.transform.position;
 		}
 
 		ArrowGO.gameObject.SetActive (SetActive);

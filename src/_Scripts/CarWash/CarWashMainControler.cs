@@ -60,16 +60,16 @@ public class CarWashMainControler : MonoBehaviour {
 	}
 
 
-	public void ResetArrowPosition(bool SetActive,GameObject TempPos){
+	public void ResetArrowPosition(bool SetActive,GameObject target){
 		if (!CarGameMainController.ShowArrows)
 			return;
-		if (ToolsGOList.Contains (TempPos)) {
+		if (ToolsGOList.Contains (target)) {
 			ArrowGO.transform.eulerAngles = new Vector3 (0, 0, 90);
-			ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.25f, 0.55f, 0);
+			ArrowGO.transform.position = target.transform.position + new Vector3 (-1.25f, 0.55f, 0);
 		}
 		else{
 			ArrowGO.transform.eulerAngles = Vector3.zero;
-			ArrowGO.transform.position = TempPos.transform.position;
+			ArrowGO.transform.position = target.transform.position;
 		}
 
 		ArrowGO.gameObject.SetActive (SetActive);

@@ -240,49 +240,49 @@ public class CarBodyShopManager : MonoBehaviour {
 		}
 	}
 
-	public	void ResetArrowPosition(bool SetActive, GameObject TempPos)
+	public	void ResetArrowPosition(bool SetActive, GameObject target)
 	{
 		if (CarGameMainController.ShowArrows == false)
 			return;
 
-		if(TempPos.GetComponent<OtherObjectCollison>())
+		if(target.GetComponent<OtherObjectCollison>())
 		{
 			ArrowGO.transform.eulerAngles = new Vector3 (0, 0, 90);
-			ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.2f, 0.4f, 0f);
-			if(TempPos == siliconTubeTool)
+			ArrowGO.transform.position = target.transform.position + new Vector3 (-1.2f, 0.4f, 0f);
+			if(target == siliconTubeTool)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-2.05f, -0.4f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-2.05f, -0.4f, 0f);
 			}
-			else if(TempPos == bufferTool)
+			else if(target == bufferTool)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.8f, 0f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-1.8f, 0f, 0f);
 			}
-			else if(TempPos == vaccumTool)
+			else if(target == vaccumTool)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1f, -0.04f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-1f, -0.04f, 0f);
 			}
-			else if(TempPos == gunTool)
+			else if(target == gunTool)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.7f, 0.4f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-1.7f, 0.4f, 0f);
 			}
-			else if(TempPos == airPumpBtn)
+			else if(target == airPumpBtn)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.7f, 0.23f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-1.7f, 0.23f, 0f);
 			}
-			else if(TempPos == weldingTool)
+			else if(target == weldingTool)
 			{
-				ArrowGO.transform.position = TempPos.transform.position + new Vector3 (-1.7f, 0.23f, 0f);
+				ArrowGO.transform.position = target.transform.position + new Vector3 (-1.7f, 0.23f, 0f);
 			}
 		}
-		else if(TempPos == petrolHandleTool)
+		else if(target == petrolHandleTool)
 		{
 			ArrowGO.transform.eulerAngles = new Vector3 (0, 0, 180);
-			ArrowGO.transform.position = TempPos.transform.position;
+			ArrowGO.transform.position = target.transform.position;
 		}
 		else
 		{
 			ArrowGO.transform.eulerAngles = Vector3.zero;
-			ArrowGO.transform.position = TempPos.transform.position;
+			ArrowGO.transform.position = target.transform.position;
 		}
 		ArrowGO.gameObject.SetActive (SetActive);
 	}
