@@ -60,7 +60,7 @@ public class EngineTools : MonoBehaviour {
 				Debug.Log("Enter Called");
             	if (spannerCount < 2)
 				{
-						if ((screw1.ToString()) == tObj.name && !isScrew1)
+						if (screw1.ToString() == tObj.name && !isScrew1)
 						{
 
 							tObj.enabled = false;
@@ -69,7 +69,7 @@ public class EngineTools : MonoBehaviour {
 				StartCoroutine(OnScrewed(screw1));
 				EngineManager.instance_.ResetArrowPosition(false,this.gameObject);
 						}
-						if ((screw2.ToString()) == tObj.name && !isScrew2)
+						if (screw2.ToString() == tObj.name && !isScrew2)
 						{
 
 							tObj.enabled = false;
@@ -96,7 +96,7 @@ public class EngineTools : MonoBehaviour {
 				if (!EngineManager.instance_.AudioClass.IsClipPlaying())
 		   		EngineManager.instance_.AudioClass.PlayEnginePressureEffect();
 				this.transform.GetChild (0).GetComponent<TweenScale> ().enabled = true;
-				EngineManager.instance_.ResetArrowPosition(false,this.transform.gameObject);
+				EngineManager.instance_.ResetArrowPosition(false,this.gameObject);
 			}
 
 		}
@@ -178,7 +178,7 @@ public class EngineTools : MonoBehaviour {
 					EngineManager.instance_.currentTool_ = EngineManager.CurrentTool.pressureTool;
 					EngineManager.instance_.AudioClass.PlaybatteryChargeSound ();
 					EngineManager.instance_.AddStars (0.4f, tObj.transform.position, true, 7);
-					EngineManager.instance_.ResetArrowPosition(false,this.transform.gameObject);
+					EngineManager.instance_.ResetArrowPosition(false,this.gameObject);
 				}
 			}
 		}
@@ -259,7 +259,7 @@ public class EngineTools : MonoBehaviour {
 			Color tempColor = ClothImageToClean.color; 
 			if (tempColor.a > 0)
 			{
-				tempColor.a -= Time.deltaTime / 1f;
+				tempColor.a -= Time.deltaTime;
 				ClothImageToClean.color = tempColor;
 			}
 			else

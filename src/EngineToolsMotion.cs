@@ -39,12 +39,12 @@ public class EngineToolsMotion : MonoBehaviour {
 				iTween.ScaleTo(this.gameObject,iTween.Hash("x",2.5f,"y",2.5f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[1]);
 			}
-			else if (this.name == "A/CGas" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.aCGasTool)))
+			else if (this.name == "A/CGas" && (EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.aCGasTool))
 			{
 				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.5f,"y",1.5f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[3]);
 			}
-			else if (this.name == "EngineOil" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.engineOil)))
+			else if (this.name == "EngineOil" && (EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.engineOil))
 			{
 				iTween.ScaleTo(EngineManager.instance_.engineOilMeter.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeType","easeInOutBounce","delay",0f,"time",1f));
 				EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[2]);
@@ -54,7 +54,7 @@ public class EngineToolsMotion : MonoBehaviour {
 				this.transform.Find("Effects").gameObject.SetActive(true);
 				EngineManager.instance_.ResetArrowPosition(false,this.gameObject);
 			}
-			else if (this.name == "Spanner" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.spannerTool)))
+			else if (this.name == "Spanner" && (EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.spannerTool))
 			{
 				if(!GetComponent<EngineTools>().isScrew1)
 					EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.valves[transform.GetComponent<EngineTools>().screw1].gameObject);
@@ -65,7 +65,7 @@ public class EngineToolsMotion : MonoBehaviour {
 				}
 				
 			}
-			else if (this.name == "Coolant" && ((EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.engineCoolant)))
+			else if (this.name == "Coolant" && (EngineManager.instance_.currentTool_ == EngineManager.CurrentTool.engineCoolant))
 			{
 					EngineManager.instance_.ResetArrowPosition(true,EngineManager.instance_.EndPointRefrence[6]);
 			}
@@ -98,7 +98,7 @@ public class EngineToolsMotion : MonoBehaviour {
 	{
 		transform.rotation = orignalRotation;
 		isMoving = false;
-		if (((EngineManager.instance_.currentTool_ != EngineManager.CurrentTool.engineOil)))
+		if (EngineManager.instance_.currentTool_ != EngineManager.CurrentTool.engineOil)
 				iTween.ScaleTo(this.gameObject,iTween.Hash("x",1.0f,"y",1.0f,"easeType","easeInOutBounce","delay",0f,"time",0.5f));
 		
 		if (this.name == "JumpStart")
