@@ -332,7 +332,7 @@ public class OtherObjectCollison : MonoBehaviour
                             if (TyreAir.timeLeft < 50.0f && TyreAir.isInflating)
                             {
                                 TyreAir._instance.CountDownStart();
-                                if ((TyreAir.timeLeft > 30.0f && TyreAir.timeLeft < 39.0f))
+                                if (TyreAir.timeLeft > 30.0f && TyreAir.timeLeft < 39.0f)
                                 {
                                     CarBodyShopManager._instance.StatOTire2 = CarBodyShopManager.T2is.replaced;
                                     CarBodyShopManager._instance.aircheckTyre.transform.GetChild(0).GetComponent<Image>().sprite = CarBodyShopManager._instance.psiSprites[1];
@@ -340,7 +340,7 @@ public class OtherObjectCollison : MonoBehaviour
                                     if (!CarBodyShopManager._instance.tireRenderer[1].GetComponent<TweenScale>().isActiveAndEnabled)
                                         CarBodyShopManager._instance.tireRenderer[1].GetComponent<TweenScale>().enabled = true;
                                 }
-                                else if ((TyreAir.timeLeft > 40.0f && TyreAir.timeLeft < 49.0f) && TyreAir.isInflating)
+                                else if (TyreAir.timeLeft > 40.0f && TyreAir.timeLeft < 49.0f && TyreAir.isInflating)
                                 {
                                     CarBodyShopManager._instance.aircheckTyre.GetComponent<AudioSource>().clip = CarBodyShopManager._instance.AirPressureAlarm;
                                     if (!CarBodyShopManager._instance.aircheckTyre.GetComponent<AudioSource>().isPlaying)
