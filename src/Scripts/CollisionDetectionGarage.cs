@@ -236,7 +236,6 @@ public class CollisionDetectionGarage : MonoBehaviour
                     count++;
                     other.gameObject.GetComponent<TweenScale>().enabled = true;
                     other.gameObject.GetComponent<BoxCollider>().enabled = false;
-                    other.gameObject.GetComponent<BoxCollider>().enabled = false;
                     StartCoroutine("WireJoinPopup");
                     Debug.Log("WireJoinPopup");
                 }
