@@ -192,7 +192,7 @@ public class CarWashMainControler : MonoBehaviour {
 
 	public void EraseBubbles(bool Active){
 		foreach (GameObject go in BubbleGOList) {
-			(go.transform.GetChild (0).GetComponents<TweenScale> () [1]).enabled = Active; 
+			go.transform.GetChild (0).GetComponents<TweenScale> () [1].enabled = Active; 
 		}
 	}
 
