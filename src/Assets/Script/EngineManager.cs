@@ -35,7 +35,7 @@ public class EngineManager : MonoBehaviour
 
     public List<GameObject> DirtGO;
 
-    float RandomTemp = 0.5f;
+    float StarSpread = 0.5f;
 
     public float MaxEngineState;
     float EngineState;
@@ -279,9 +279,9 @@ public class EngineManager : MonoBehaviour
 
     Vector3 RandomPosition(Vector3 Pos)
     {
-        Pos.x = UnityEngine.Random.Range(Pos.x - RandomTemp, Pos.x + RandomTemp);
-        Pos.y = UnityEngine.Random.Range(Pos.y - RandomTemp, Pos.y + RandomTemp);
-        Pos.z = UnityEngine.Random.Range(Pos.z - RandomTemp, Pos.z + RandomTemp);
+        Pos.x = UnityEngine.Random.Range(Pos.x - StarSpread, Pos.x + StarSpread);
+        Pos.y = UnityEngine.Random.Range(Pos.y - StarSpread, Pos.y + StarSpread);
+        Pos.z = UnityEngine.Random.Range(Pos.z - StarSpread, Pos.z + StarSpread);
         return Pos;
     }
     IEnumerator MakeStars(float Delay, Vector3 MakePos, bool AddStar, int NoOfStars)

@@ -55,7 +55,7 @@ public class CarPaintManager : MonoBehaviour
 
 	
 	public List<Image> pObjects = new List<Image>();
-	float RandomTemp = 0.5f;
+	float StarSpread = 0.5f;
 
 
 
@@ -259,9 +259,9 @@ public class CarPaintManager : MonoBehaviour
 
 	Vector3 RandomPosition(Vector3 Pos)
 	{
-		Pos.x = Random.Range (Pos.x - RandomTemp, Pos.x + RandomTemp);
-		Pos.y = Random.Range (Pos.y - RandomTemp, Pos.y + RandomTemp);
-		Pos.z = Random.Range (Pos.z - RandomTemp, Pos.z + RandomTemp);
+		Pos.x = Random.Range (Pos.x - StarSpread, Pos.x + StarSpread);
+		Pos.y = Random.Range (Pos.y - StarSpread, Pos.y + StarSpread);
+		Pos.z = Random.Range (Pos.z - StarSpread, Pos.z + StarSpread);
 		return Pos;
 	}
 

@@ -21,7 +21,7 @@ public class CarWashMainControler : MonoBehaviour {
 
 	public List<Transform> StarPos;
 	public GameObject StarGO, NextButton;
-	private float RandomTemp = 0.5f;
+	private float StarSpread = 0.5f;
 
 	public float MaxEngineState;
 	public Image StarFillImage;
@@ -271,9 +271,9 @@ public class CarWashMainControler : MonoBehaviour {
 
 
 	private Vector3 RandomPosition(Vector3 Pos){
-		Pos.x = Random.Range (Pos.x - RandomTemp, Pos.x + RandomTemp);
-		Pos.y = Random.Range (Pos.y - RandomTemp, Pos.y + RandomTemp);
-		Pos.z = Random.Range (Pos.z - RandomTemp, Pos.z + RandomTemp);
+		Pos.x = Random.Range (Pos.x - StarSpread, Pos.x + StarSpread);
+		Pos.y = Random.Range (Pos.y - StarSpread, Pos.y + StarSpread);
+		Pos.z = Random.Range (Pos.z - StarSpread, Pos.z + StarSpread);
 		return Pos;
 	}
 

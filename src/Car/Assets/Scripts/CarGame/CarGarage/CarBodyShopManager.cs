@@ -51,7 +51,7 @@ public class CarBodyShopManager : MonoBehaviour {
 	public 			Image					StarFillImage;
 	public 			float					MaxEngineState;
 
-	float			EngineState,			TempEngineState,	RandomTemp = 0.5f;
+	float			EngineState,			TempEngineState,	StarSpread = 0.5f;
 	bool			ChangingStarState;
 
 	public			GameObject				OilSpill;
@@ -554,9 +554,9 @@ public class CarBodyShopManager : MonoBehaviour {
 
 	Vector3 RandomPosition(Vector3 Pos)
 	{
-		Pos.x = Random.Range (Pos.x - RandomTemp, Pos.x + RandomTemp);
-		Pos.y = Random.Range (Pos.y - RandomTemp, Pos.y + RandomTemp);
-		Pos.z = Random.Range (Pos.z - RandomTemp, Pos.z + RandomTemp);
+		Pos.x = Random.Range (Pos.x - StarSpread, Pos.x + StarSpread);
+		Pos.y = Random.Range (Pos.y - StarSpread, Pos.y + StarSpread);
+		Pos.z = Random.Range (Pos.z - StarSpread, Pos.z + StarSpread);
 		return Pos;
 	}
 	IEnumerator MakeStars(float Delay, Vector3 MakePos, bool AddStar, int NoOfStars)
